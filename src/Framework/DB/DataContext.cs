@@ -79,6 +79,7 @@ namespace GALREVAN.Framework.DB
 	}
 	public class DynamicModelCacheKeyFactory : IModelCacheKeyFactory
 	{
+		public object Create(DbContext context, bool designTime) => Create(context);
 		/// <summary>
 		/// The key adds Prefix plus current config values, so two DataContexts with different
 		/// prefixes get separate cached models; other context types share one per type.

@@ -1,5 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using GALREVAN.Framework.ApiUtils;
+using GALREVAN.Framework.DB.SeedWork;
 using GALREVAN.Identity.DB;
 using System;
 

@@ -1,0 +1,8 @@
+namespace GALREVAN.Framework.Common
+{
+    public enum ExpressionOption
+    {
+        Equal,
+        NotEqual
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace GALREVAN.Identity.Entities
+{
+    public class AspNetUserLogin
+    {
+        public string LoginProvider { get; set; }
+        public string ProviderKey { get; set; }
+        public Guid UserId { get; set; }
+    }
+}
