@@ -21,6 +21,9 @@ namespace GALREVAN.Identity.DB.Migrations
             migrationBuilder.AddColumn<bool>(
                 name: "IsSuperUser",
                 table: "Users",
+                // Without a type the target model's SQL Server "bit" is used, which is a bit
+                // string on PostgreSQL.
+                type: migrationBuilder.IsNpgsql() ? "boolean" : null,
                 nullable: true);
         }
 
