@@ -182,7 +182,7 @@ namespace GALREVAN.Framework.DB
                                 .ForContext("UserId", actorId ?? UserConstants.AdministratorId)
                                 .ForContext("Debug", JsonConvert.SerializeObject(request))
                                 .ForContext("Action", "Cập nhật")
-                                .ForContext("Module", Constants.NameConstants.GetModuleName(Constants.NameConstants.GetModuleName(typeof(TDbModel).FullName)));
+                                .ForContext("Module", Constants.NameConstants.GetModuleName(typeof(TDbModel).FullName));
             
             try
             {
