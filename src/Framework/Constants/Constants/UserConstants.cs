@@ -4,6 +4,6 @@ namespace GALREVAN.Framework.Constants.Constants
 {
     public static class UserConstants
     {
-        public static readonly Guid AdministratorId = new Guid("00000000-0000-0000-0000-000000000001");
+        public static readonly Guid AdministratorId = new Guid("00000000-0000-0000-0000-000000000002");
     }
 }

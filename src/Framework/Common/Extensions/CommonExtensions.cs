@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 
 namespace GALREVAN.Framework.Common.Extensions
 {
-    public static class Extensions
+    public static class CommonExtensions
     {
         public static object GetPropValue(this object obj, string name)
         {
