@@ -168,6 +168,7 @@ namespace GALREVAN.Tests
                 }, sink.Events.Select(x => $"{x.Level} {Value(x, "Action")} {Value(x, "Module")}"));
                 Assert.Equal(AppConstants.RootAppId, Value(sink.Events[0], "ApplicationId"));
                 Assert.Equal(UserConstants.AdministratorId, Value(sink.Events[0], "UserId"));
+                Assert.Equal("Trùng thông tin. Vui lòng kiểm tra lại thông tin: userName", Value(sink.Events[1], "Error"));
             }
             finally
             {

@@ -112,7 +112,7 @@ namespace GALREVAN.Framework.DB
                 if (propValidate != null)
                     if (await CheckPropValidate(request, false, appId, actorId, propValidate))
                     {
-                        logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
+                        logBuilder = logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
                         if (!isNotLog)
                         {
                             logBuilder.Error("{Action} {Module} thất bại!");
@@ -133,7 +133,7 @@ namespace GALREVAN.Framework.DB
                     return new ResponseObject<TResultModel>(request.AutoMap<TDbModel, TResultModel>());
                 }
                 
-                logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
+                logBuilder = logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -146,7 +146,7 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
+                logBuilder = logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -189,7 +189,7 @@ namespace GALREVAN.Framework.DB
                 if (propValidate != null)
                     if (await CheckPropValidate(request, true, appId, actorId, propValidate))
                     {
-                        logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
+                        logBuilder = logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
                         if (!isNotLog)
                         {
                             logBuilder.Error("{Action} {Module} thất bại!");
@@ -205,7 +205,7 @@ namespace GALREVAN.Framework.DB
                 // it is still written once this test passes.
                 if (!await _unitOfWork.GetRepository<TDbModel>().AnyAsync(id))
                 {
-                    logBuilder.ForContext("Error", "Id không tồn tại");
+                    logBuilder = logBuilder.ForContext("Error", "Id không tồn tại");
                     if (!isNotLog)
                     {
                         logBuilder.Error("{Action} {Module} thất bại!");
@@ -224,7 +224,7 @@ namespace GALREVAN.Framework.DB
                     return new ResponseUpdate(id);
                 }
                 
-                logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
+                logBuilder = logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -237,7 +237,7 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
+                logBuilder = logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -270,7 +270,7 @@ namespace GALREVAN.Framework.DB
             {
                 if (!await _unitOfWork.GetRepository<TDbModel>().AnyAsync(predicate))
                 {
-                    logBuilder.ForContext("Error", "Không tìm được dữ liệu");
+                    logBuilder = logBuilder.ForContext("Error", "Không tìm được dữ liệu");
                     if (!isNotLog)
                     {
                         logBuilder.Error("{Action} {Module} thất bại!");
@@ -285,7 +285,7 @@ namespace GALREVAN.Framework.DB
                 if (propValidate != null)
                     if (await CheckPropValidate(request, true, appId, actorId, propValidate))
                     {
-                        logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
+                        logBuilder = logBuilder.ForContext("Error", $"Trùng thông tin. Vui lòng kiểm tra lại thông tin: {string.Join(", ", propValidate.ToList().GetPropName())}");
                         if (!isNotLog)
                         {
                             logBuilder.Error("{Action} {Module} thất bại!");
@@ -307,7 +307,7 @@ namespace GALREVAN.Framework.DB
                     return new ResponseUpdate(Guid.Empty);
                 }
                 
-                logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
+                logBuilder = logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -320,7 +320,7 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
+                logBuilder = logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -353,7 +353,7 @@ namespace GALREVAN.Framework.DB
                 var dbModel = await _unitOfWork.GetRepository<TDbModel>().FindAsync(id);
                 if (dbModel == null)
                 {
-                    logBuilder.ForContext("Error", "Id không tồn tại");
+                    logBuilder = logBuilder.ForContext("Error", "Id không tồn tại");
                     if (!isNotLog)
                     {
                         logBuilder.Error("{Action} {Module} thất bại!");
@@ -383,7 +383,7 @@ namespace GALREVAN.Framework.DB
                     return new ResponseDelete(id, name: name);
                 }
                 
-                logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
+                logBuilder = logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -396,7 +396,7 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
+                logBuilder = logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -433,7 +433,7 @@ namespace GALREVAN.Framework.DB
                     .WhereContains(idName, listId).ToListAsync();
                 if (listDbModel.Count == 0)
                 {
-                    logBuilder.ForContext("Error", "Danh sách Id không tồn tại");
+                    logBuilder = logBuilder.ForContext("Error", "Danh sách Id không tồn tại");
                     if (!isNotLog)
                     {
                         logBuilder.Error("{Action} {Module} thất bại!");
@@ -477,7 +477,7 @@ namespace GALREVAN.Framework.DB
                     return new ResponseDeleteMulti(listId.Select(x => new ResponseDeleteModel(x)).ToList());
                 }
                 
-                logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
+                logBuilder = logBuilder.ForContext("Error", "Câu lệnh sql không thể thực thi");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
@@ -490,7 +490,7 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
+                logBuilder = logBuilder.ForContext("Error", $"Có lỗi trong quá trình xử lý: {e.Message}");
                 if (!isNotLog)
                 {
                     logBuilder.Error("{Action} {Module} thất bại!");
