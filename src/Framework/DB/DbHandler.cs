@@ -73,10 +73,10 @@ namespace GALREVAN.Framework.DB
             }
             catch (Exception e)
             {
-                // Any failure, such as a property name the type lacks, returns false. That is read
-                // as "no duplicate", so the save still proceeds.
+                // Any failure, such as a property name the type lacks, is logged and rethrown, so
+                // the caller reports it and does not save.
                 Log.Error(e, "");
-                return false;
+                throw;
             }
         }
 
