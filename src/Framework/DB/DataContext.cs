@@ -14,16 +14,11 @@ namespace GALREVAN.Framework.DB
 
 		public DataContext()
         {
-			bool IsTesting = ConfigUtils.GetConfig("DBSettings:IsTesting") == "HAS_TEST";
+			this.IsTesting = ConfigUtils.GetConfig("DBSettings:IsTesting") == "HAS_TEST";
 
-			string DatabaseType = ConfigUtils.GetConfig("DBSettings:DbType");
+			this.DatabaseType = ConfigUtils.GetConfig("DBSettings:DbType");
 
-			string ConnectionString = ConfigUtils.GetConfig("DBSettings:ConnectionString");
-
-			this.DatabaseType = DatabaseType;
-
-			this.ConnectionString = ConnectionString;
-			this.IsTesting = IsTesting;
+			this.ConnectionString = ConfigUtils.GetConfig("DBSettings:ConnectionString");
 		}
 
 		public DataContext(string prefix, string databaseType, string connectionString, bool isTesting = false)

@@ -50,8 +50,7 @@ namespace GALREVAN.Framework.DB
 
 			// Seeded from the current millisecond, so factories built in the same millisecond can
 			// get the same Id; Id is not unique.
-			Random generator = new Random(DateTime.Now.Millisecond);
-			Id = generator.Next(1000000).ToString();
+			Id = new Random(DateTime.Now.Millisecond).Next(1000000).ToString();
 		}
 		public string Id { set; get; }
 		public DbContext GetDbContext()
